@@ -1,0 +1,102 @@
+using UnityEngine;
+
+/// <summary>
+/// Drag with the left mouse button to tilt the object, within limits.
+/// </summary>
+public class rotate : MonoBehaviour {
+    public Camera MainCamera;
+
+    public float turnSpeed = 4.0f;
+    public float panSpeed = 4.0f;
+    public float zoomSpeed = 4.0f;
+
+    private Vector3 mouseOrigin;
+    private bool isPanning;
+    private bool isRotating;
+    private bool isZooming;
+    
+    private bool rotationLimit;
+    private float rotationZ;
+    private float rotationY;
+    // Use this for initialization
+    void Start()
+    {
+        // Euler angles come back as 0 to 360. Values above 20 are shifted down so that 350 becomes
+        // -10 and the clamps work.
+        rotationY = transform.eulerAngles.x;
+        if (rotationY > 20)
+        {
+            rotationY = rotationY - 360;
+        }
+
+        rotationZ = transform.eulerAngles.y;
+        if (rotationZ > 20)
+        {
+            rotationZ = rotationZ - 360;
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (Input.GetMouseButtonDown(0))
+        {
+            mouseOrigin = Input.mousePosition;
+            isRotating = true;
+           
+            // Reading the angles again on each press picks up any outside change to the rotation.
+            rotationY = transform.eulerAngles.x;
+            if (rotationY > 20)
+            {
+                rotationY = rotationY - 360;
+            }
+
+            rotationZ = transform.eulerAngles.y;
+            if (rotationZ > 20)
+            {
+                rotationZ = rotationZ - 360;
+            }
+        }
+
+        if (Input.GetMouseButtonDown(1))
+        {
+            mouseOrigin = Input.mousePosition;
+            isPanning = true;
+        }
+
+        if (Input.GetMouseButtonDown(2))
+        {
+            mouseOrigin = Input.mousePosition;
+            isZooming = true;
+        }
+
+        // Disable movements on button release
+        if (!Input.GetMouseButton(0)) isRotating = false;
+        if (!Input.GetMouseButton(1)) isPanning = false;
+        if (!Input.GetMouseButton(2)) isZooming = false;
+
+        // Rotate camera along X and Y axis
+        if (isRotating)
+        {
+            // The drag is measured from where the press started, not per frame, so holding still
+            // keeps turning.
+            Vector3 pos = MainCamera.ScreenToViewportPoint(Input.mousePosition - mouseOrigin);
+			rotationZ += pos.x * turnSpeed;
+            // Yaw is limited to ±45 degrees and pitch to ±20.
+            rotationZ = Mathf.Clamp(rotationZ, -45, 45);
+            
+            rotationY += -pos.y * turnSpeed;
+            rotationY = Mathf.Clamp(rotationY, -20, 20);
+			
+			transform.localEulerAngles = new Vector3(rotationY, rotationZ, transform.localEulerAngles.z);
+        }
+
+        if (isPanning)
+        {
+        }
+
+        if (isZooming)
+        {
+        }
+    }
+}
