@@ -46,7 +46,7 @@ public class Arrow : MonoBehaviour {
 			// Plain targets score the number in their name times one.
 			target2(collision.gameObject,collision.contacts[0].point,1);
 			
-		} else if (collision.gameObject.tag == "Target_2" ||collision.gameObject.tag == "Target_3" ||collision.gameObject.tag == "Target_4"&& !fire) {	
+		} else if (collision.gameObject.tag == "Target_2" ||collision.gameObject.tag == "Target_3" ||collision.gameObject.tag == "Target_5" ||collision.gameObject.tag == "Target_4"&& !fire) {	
 			
 				if (collision.gameObject.tag == "Target_2") {	
 					

@@ -129,8 +129,7 @@ public class CarSelection : MonoBehaviour {
 		// A price equal to the coins is accepted and leaves 0.
 		if (totalCoins >= price[carNumber]) {
 			int a = totalCoins - price[carNumber];
-			// totalCoins itself is not lowered here, so it still shows the old balance until the
-			// scene reloads.
+			totalCoins = a;
 			PlayerPrefs.SetInt("Coin",a);
 			
 			if(carNumber == 1){
@@ -196,6 +195,7 @@ public class CarSelection : MonoBehaviour {
 	
 	
 	public void storeBttn(){
+		storePanel.SetActive (true);
 	}
 	
 }

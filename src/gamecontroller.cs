@@ -86,7 +86,7 @@ public class gamecontroller : MonoBehaviour
 		StartCoroutine (animationHold ());
 		level.loadGameAssets ();
 
-		TotaCoin = PlayerPrefs.GetInt ("TotalCoin");
+		TotaCoin = PlayerPrefs.GetInt ("Coin");
 		currentLevel = PlayerPrefs.GetInt ("CurrentLevel");
 	
 		loadLevelTarget ();
@@ -465,7 +465,7 @@ public class gamecontroller : MonoBehaviour
 		}
 
 		// Each taskDone flag is set once, so each completion banner appears only once.
-		if (taskDone [0] == 0 && MainScore >= levelTarget) {
+		if (taskDone [0] == 0 && currentScore >= levelTarget) {
 			taskDone [0] = 1;
 			panelNumbers = new int[]{ 0, 6, 7, 8 };
 			uiHandler.panel (panelNumbers);
