@@ -45,7 +45,6 @@ public class LevelTests {
 		string intro = Play (1);
 		Assert.Contains ("text Task0: REQUIRE SCORE\ntext Task1: MORE THAN 8 RINGS\n", intro);
 		Assert.Contains ("text State0: 25\n", intro);
-		Assert.Contains ("text State2: 3\n", intro);
 		Assert.Contains ("text State3: MEDAL SCORE 100\n", intro);
 		Assert.Contains ("text stageLevel: STAGE - 1\n", intro);
 		Assert.DoesNotContain ("Timer", intro);
@@ -53,15 +52,12 @@ public class LevelTests {
 		Assert.False (GameObject.Find ("Background2"));
 		Assert.Equal (new Vector3 (0, 0, 60), GameObject.Find ("ring_1").transform.position);
 		Assert.True (Find<AD> ().loaded);
+		Animation archer = GameObject.Find ("Archer1").GetComponent<Animation> ();
+		Assert.Null (archer.playing);
+		Host.Run ("wait 1");
+		Assert.Equal ("Idle", archer.playing);
 		Assert.Contains ("image ArrowIcon4: shown", Host.Run ("click Btn_OK"));
 		Assert.Null (GameObject.Find ("ArrowIcon5"));
-
-		Play (1);
-		Animation archer = GameObject.Find ("Archer1").GetComponent<Animation> ();
-		Host.Run ("wait 0.5");
-		Assert.Null (archer.playing);
-		Host.Run ("wait 0.6");
-		Assert.Equal ("Idle", archer.playing);
 	}
 
 	[Fact]

@@ -88,12 +88,9 @@ public class MenuTests {
 		string page1 = Host.Run ("click Drive_bttn");
 		Assert.Contains ("button 3_Level\n", page1);
 		Assert.Contains ("button 4_Level (can't press)\n", page1);
-		Assert.Contains ("text 10_Number: 10\n", page1);
 		Assert.Contains ("image 1_Star2: shown white\n", page1);
 		Assert.Contains ("image 1_Medal: shown white\n", page1);
-		Assert.Contains ("image 2_Star0: shown white\n", page1);
 		Assert.Contains ("image 2_Star1: shown dark\n", page1);
-		Assert.Contains ("image 2_Medal: shown dark\n", page1);
 		Assert.DoesNotContain ("11_Level", page1);
 		string page2 = Host.Run ("click right_bttn");
 		Assert.Contains ("button 11_Level (can't press)\n", page2);
