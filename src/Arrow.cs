@@ -88,7 +88,7 @@ public class Arrow : MonoBehaviour {
 			Destroy (collision.gameObject.transform.parent.gameObject, 0.5f);
 		} else if (collision.gameObject.tag == "Target_7") {
 			target2(collision.gameObject,collision.contacts[0].point,100);
-			GameObject ob = new GameObject();
+			GameObject ob;
 			ob = Instantiate(ballon_blast, collision.gameObject.transform.position,collision.gameObject.transform.rotation) as GameObject;
 			// Parenting the blast effect to the balloon's parent lets it be removed together with
 			// that parent two seconds later.

@@ -164,6 +164,7 @@ public class gamecontroller : MonoBehaviour
 				Players [0].SetActive (true);
 				Players [0].GetComponent<Animation> ().Blend ("Stand");
 			} else {
+				Players [0].SetActive (false);
 				Players [1].SetActive (true);
 				Players [1].GetComponent<Animation> ().Blend ("Stand");
 			}
@@ -464,7 +465,7 @@ public class gamecontroller : MonoBehaviour
 			totalArrow = totalArrow + 2;
 		}
 
-		// Each taskDone flag is set once, so each completion banner appears only once.
+		// The score and ring flags are set once, so each completion banner appears only once.
 		if (taskDone [0] == 0 && currentScore >= levelTarget) {
 			taskDone [0] = 1;
 			panelNumbers = new int[]{ 0, 6, 7, 8 };
@@ -480,7 +481,9 @@ public class gamecontroller : MonoBehaviour
 		}
 		if (taskDone [2] == 0 && MissedArrowMax < missedArrowTarget) {
 			taskDone [2] = 1;
-		} 
+		} else if (MissedArrowMax >= missedArrowTarget) {
+			taskDone [2] = 0;
+		}
 		MainScore = currentScore;
 		totalArrow--;
 		currentArrow--;
@@ -521,6 +524,8 @@ public class gamecontroller : MonoBehaviour
 		}
 		if (taskDone [2] == 0 && MissedArrowMax < missedArrowTarget) {
 			taskDone [2] = 1;
+		} else if (MissedArrowMax >= missedArrowTarget) {
+			taskDone [2] = 0;
 		}
 		MainScore = currentScore;
 		// In this mode the counters stop at 0 instead of going negative.

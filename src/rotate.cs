@@ -21,16 +21,16 @@ public class rotate : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        // Euler angles come back as 0 to 360. Values above 20 are shifted down so that 350 becomes
-        // -10 and the clamps work.
-        rotationY = transform.eulerAngles.x;
+        // Euler angles come back as 0 to 360. Pitch above 20 and yaw above 180 are shifted down so
+        // that 350 becomes -10 and the clamps work.
+        rotationY = transform.localEulerAngles.x;
         if (rotationY > 20)
         {
             rotationY = rotationY - 360;
         }
 
-        rotationZ = transform.eulerAngles.y;
-        if (rotationZ > 20)
+        rotationZ = transform.localEulerAngles.y;
+        if (rotationZ > 180)
         {
             rotationZ = rotationZ - 360;
         }
@@ -45,14 +45,14 @@ public class rotate : MonoBehaviour {
             isRotating = true;
            
             // Reading the angles again on each press picks up any outside change to the rotation.
-            rotationY = transform.eulerAngles.x;
+            rotationY = transform.localEulerAngles.x;
             if (rotationY > 20)
             {
                 rotationY = rotationY - 360;
             }
 
-            rotationZ = transform.eulerAngles.y;
-            if (rotationZ > 20)
+            rotationZ = transform.localEulerAngles.y;
+            if (rotationZ > 180)
             {
                 rotationZ = rotationZ - 360;
             }

@@ -79,6 +79,7 @@ public class LevelTests {
 		Aim ();
 		Assert.Contains ("aim: 359, 359\n", Host.Run ("drag 200 -150"));
 		Assert.Contains ("aim: 340, 45\n", Host.Run ("drag 100000 100000"));
+		Assert.Contains ("aim: 340, 43\n", Host.Run ("drag -400 0"));
 		Assert.Contains ("aim: 20, 315\n", Host.Run ("drag -100000 -100000"));
 	}
 
@@ -194,6 +195,16 @@ public class LevelTests {
 		Assert.Equal (1, PlayerPrefs.GetInt ("Medal_0"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("LevelCompleted"));
 		Assert.False (Find<AD> ().loaded);
+
+		// Misses after the first shot take the missed-arrow star back.
+		Host.Run ("click Btn_Retry");
+		Aim ();
+		Shoot ("ring_10");
+		for (int i = 0; i < 3; i++) {
+			Shoot ("Ground");
+		}
+		Shoot ("Target_8");
+		Assert.Equal (2, PlayerPrefs.GetInt ("Star_0"));
 	}
 
 	[Fact]
