@@ -73,7 +73,7 @@ public static class Host {
 			Input.Mouse (false, to);
 			break;
 		case "hit":
-			gamecontroller game = UnityEngine.Object.FindObjectOfType (typeof(gamecontroller)) as gamecontroller;
+			gamecontroller game = UnityEngine.Object.FindObjectOfType<gamecontroller> ();
 			if (game && game.Arrow && target) {
 				Engine.Collide (game.Arrow, target);
 			}

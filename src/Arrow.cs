@@ -24,7 +24,7 @@ public class Arrow : MonoBehaviour {
 		
 		// The Rigidbody is added here, not on the prefab, and has no gravity, so the arrow flies
 		// in a straight line at MuzzleVelocity.
-		Rigidbody rf = gameObject.AddComponent(typeof(Rigidbody)) as Rigidbody;
+		Rigidbody rf = gameObject.AddComponent<Rigidbody>();
 		rf.useGravity  = false;
 		rf.velocity = initialVelocity;
 		
@@ -89,7 +89,7 @@ public class Arrow : MonoBehaviour {
 		} else if (collision.gameObject.tag == "Target_7") {
 			target2(collision.gameObject,collision.contacts[0].point,100);
 			GameObject ob;
-			ob = Instantiate(ballon_blast, collision.gameObject.transform.position,collision.gameObject.transform.rotation) as GameObject;
+			ob = Instantiate(ballon_blast, collision.gameObject.transform.position,collision.gameObject.transform.rotation);
 			// Parenting the blast effect to the balloon's parent lets it be removed together with
 			// that parent two seconds later.
 			ob.transform.parent = collision.gameObject.transform.parent;
@@ -118,7 +118,7 @@ public class Arrow : MonoBehaviour {
 			// Hitting the ground ends the shot with no points, but the score display is still
 			// refreshed.
 			fire = true;
-			GameController = (gamecontroller) FindObjectOfType(typeof(gamecontroller));
+			GameController = FindObjectOfType<gamecontroller>();
 			GameController.updateScore();
 			transform.GetComponent<Rigidbody>().isKinematic = true;
 			transform.GetComponent<Rigidbody>().velocity = new Vector3 (0, 0, 0);
@@ -151,7 +151,7 @@ public class Arrow : MonoBehaviour {
 		}
 		
 		fire = true;
-		GameController = (gamecontroller) FindObjectOfType(typeof(gamecontroller));
+		GameController = FindObjectOfType<gamecontroller>();
 		string[] name;
 		string tempName = hitObj.name;
 		name = tempName.Split('_');

@@ -66,7 +66,7 @@ public class gamecontroller : MonoBehaviour
 		// Players[3].
 		playerNumber = PlayerPrefs.GetInt ("car");
 
-		Ad = (AD)GetComponent (typeof(AD));
+		Ad = GetComponent<AD> ();
 
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		startGame ();
@@ -261,7 +261,7 @@ public class gamecontroller : MonoBehaviour
 	}
 
 	public void bulletCamera(){
-		arrow = (Arrow)FindObjectOfType (typeof(Arrow));
+		arrow = FindObjectOfType<Arrow> ();
 		// A level ends when either arrow count reaches 0 or the bull's-eye hits equal levelTask
 		// column 9. The screenshot is taken before the result panel is shown.
 		if (currentArrow == 0 || totalArrow== 0 || Totaltarget == PlayerPrefs.GetInt ("Bulleye"))
@@ -300,7 +300,7 @@ public class gamecontroller : MonoBehaviour
 		// A new int[1] holds a single 0, so only panel 0 is shown while the arrow flies.
 		panelNumbers = new int[1];
 		uiHandler.panel (panelNumbers);
-		Arrow = Instantiate (Player [3], Player [2].transform.GetChild (0).position, Player [2].transform.GetChild (0).transform.rotation) as GameObject;
+		Arrow = Instantiate (Player [3], Player [2].transform.GetChild (0).position, Player [2].transform.GetChild (0).transform.rotation);
 
 		playerArrow.GetComponent<Renderer> ().enabled = false;
 

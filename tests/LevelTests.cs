@@ -33,11 +33,11 @@ public class LevelTests {
 	}
 
 	static gamecontroller Game () {
-		return (gamecontroller)Object.FindObjectOfType (typeof(gamecontroller));
+		return Object.FindObjectOfType<gamecontroller> ();
 	}
 
 	static T Find<T> () where T : Component {
-		return (T)Object.FindObjectOfType (typeof(T));
+		return Object.FindObjectOfType<T> ();
 	}
 
 	[Fact]

@@ -25,15 +25,15 @@ namespace UnityEngine {
 			Engine.Destroy (obj, t);
 		}
 
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
-			GameObject copy = Engine.Copy ((GameObject)original);
+		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object {
+			GameObject copy = Engine.Copy (original as GameObject);
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			return copy;
+			return copy as T;
 		}
 
-		public static Object FindObjectOfType (Type type) {
-			return Engine.Find (type).FirstOrDefault ();
+		public static T FindObjectOfType<T> () where T : Object {
+			return Engine.Find (typeof(T)).FirstOrDefault () as T;
 		}
 
 		public static T[] FindObjectsOfType<T> () where T : Object {
