@@ -121,7 +121,7 @@ public class Arrow : MonoBehaviour {
 			GameController = FindObjectOfType<gamecontroller>();
 			GameController.updateScore();
 			transform.GetComponent<Rigidbody>().isKinematic = true;
-			transform.GetComponent<Rigidbody>().velocity = new Vector3 (0, 0, 0);
+			transform.GetComponent<Rigidbody>().velocity = Vector3.zero;
 			Destroy (gameObject);
 			StartCoroutine(disableRigidBody());
 		}
@@ -152,9 +152,7 @@ public class Arrow : MonoBehaviour {
 		
 		fire = true;
 		GameController = FindObjectOfType<gamecontroller>();
-		string[] name;
-		string tempName = hitObj.name;
-		name = tempName.Split('_');
+		string[] name = hitObj.name.Split('_');
 		int targetNumber = int.Parse (name [1])*scoreValue;
 		GameController.currentScore += targetNumber;
 				
@@ -163,7 +161,7 @@ public class Arrow : MonoBehaviour {
 		// being pushed by physics.
 		transform.GetComponent<MeshCollider> ().enabled = false;
 		transform.GetComponent<Rigidbody>().isKinematic = true;
-		transform.GetComponent<Rigidbody>().velocity = new Vector3 (0, 0, 0);
+		transform.GetComponent<Rigidbody>().velocity = Vector3.zero;
 		Destroy (transform.GetComponent<Rigidbody>());
 		StartCoroutine(disableRigidBody());
 		transform.parent = hitObj.transform;

@@ -128,9 +128,8 @@ public class CarSelection : MonoBehaviour {
 	public void Buy_bttn(){
 		// A price equal to the coins is accepted and leaves 0.
 		if (totalCoins >= price[carNumber]) {
-			int a = totalCoins - price[carNumber];
-			totalCoins = a;
-			PlayerPrefs.SetInt("Coin",a);
+			totalCoins -= price[carNumber];
+			PlayerPrefs.SetInt("Coin",totalCoins);
 			
 			if(carNumber == 1){
 			PlayerPrefs.SetInt("car1",1);
@@ -140,7 +139,7 @@ public class CarSelection : MonoBehaviour {
 			}
 			
 			checkLockIcon ();
-			TotalCoin.text = ""+a;
+			TotalCoin.text = ""+totalCoins;
 			
 		} else {
 			storePanel.SetActive (true);
@@ -177,19 +176,19 @@ public class CarSelection : MonoBehaviour {
 		if (iconOnOff [carNumber] == 1) {
 			lockIcon [0].enabled = false;
 			buy.interactable = false;
-			BuyText[0].transform.parent.transform.gameObject.SetActive(false);
-			CostText[0].transform.parent.transform.gameObject.SetActive(false);
+			BuyText[0].transform.parent.gameObject.SetActive(false);
+			CostText[0].transform.parent.gameObject.SetActive(false);
 			
 		} else {
 			
 			if(carNumber == 2){
-				CostText[0].transform.parent.transform.gameObject.SetActive(true);
+				CostText[0].transform.parent.gameObject.SetActive(true);
 			}
 			CostText [0].GetComponent<Text>().text = ""+price [carNumber];
 
 			lockIcon [0].enabled = true;
 			buy.interactable = true;
-			BuyText[0].transform.parent.transform.gameObject.SetActive(true);
+			BuyText[0].transform.parent.gameObject.SetActive(true);
 		}
 	}
 	

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.EventSystems;
-using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -50,7 +49,6 @@ public class gamecontroller : MonoBehaviour
 	Sound sound;
 	Arrow arrow;
 	AD Ad;
-	static  Dictionary<string,int> ff;
 
 	void Start ()
 	{
@@ -446,11 +444,11 @@ public class gamecontroller : MonoBehaviour
 		// has used this difference.
 		if (currentScore - MainScore == 0) {
 			MissedArrowMax++;
-			uiHandler.UI [7].transform.GetChild (0).gameObject.transform.GetChild (0).gameObject.GetComponent<Text> ().text = "MISS";
+			uiHandler.UI [7].transform.GetChild (0).GetChild (0).GetComponent<Text> ().text = "MISS";
 		} else if (currentScore - MainScore == 11) {
-			uiHandler.UI [7].transform.GetChild (0).gameObject.transform.GetChild (0).gameObject.GetComponent<Text> ().text = 10 + string.Empty;
+			uiHandler.UI [7].transform.GetChild (0).GetChild (0).GetComponent<Text> ().text = 10 + string.Empty;
 		} else {
-			uiHandler.UI [7].transform.GetChild (0).gameObject.transform.GetChild (0).gameObject.GetComponent<Text> ().text = (currentScore - MainScore) + string.Empty;
+			uiHandler.UI [7].transform.GetChild (0).GetChild (0).GetComponent<Text> ().text = (currentScore - MainScore) + string.Empty;
 		}
 		Debug.Log (currentScore - MainScore);
 		if (level.levelTask [currentLevel-1] [7] <= currentScore - MainScore) {
@@ -498,9 +496,9 @@ public class gamecontroller : MonoBehaviour
 		uiHandler.panel (panelNumbers);
 		if (currentScore - MainScore == 0) {
 			MissedArrowMax++;
-			uiHandler.UI [7].transform.GetChild (0).gameObject.transform.GetChild (0).gameObject.GetComponent<Text> ().text = "MISS";
+			uiHandler.UI [7].transform.GetChild (0).GetChild (0).GetComponent<Text> ().text = "MISS";
 		} else  {
-			uiHandler.UI [7].transform.GetChild (0).gameObject.transform.GetChild (0).gameObject.GetComponent<Text> ().text = (currentScore - MainScore) + string.Empty;
+			uiHandler.UI [7].transform.GetChild (0).GetChild (0).GetComponent<Text> ().text = (currentScore - MainScore) + string.Empty;
 		}
 
 		// A gain of exactly 500 counts as a ring hit and refunds the arrow.

@@ -6,6 +6,7 @@ namespace UnityEngine {
 	public record struct Vector2 (float x, float y);
 
 	public record struct Vector3 (float x, float y, float z) {
+		public static Vector3 zero { get { return new Vector3 (0, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3 (0, 0, 1); } }
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
 		public Vector3 normalized { get { return magnitude > 0 ? this * (1 / magnitude) : this; } }
