@@ -44,7 +44,7 @@ public class Arrow : MonoBehaviour {
 		// The fire flag stops a second score after the arrow has already hit something.
 		if (collision.gameObject.tag == "Target" && !fire) {
 			// Plain targets score the number in their name times one.
-			target2(collision.gameObject,collision.contacts[0].point,1);
+			hitTarget(collision.gameObject,collision.contacts[0].point,1);
 			
 		} else if (collision.gameObject.tag == "Target_2" ||collision.gameObject.tag == "Target_3" ||collision.gameObject.tag == "Target_5" ||collision.gameObject.tag == "Target_4"&& !fire) {	
 			
@@ -79,15 +79,15 @@ public class Arrow : MonoBehaviour {
 				}
 			
 				// Tags Target_2 to Target_5 score the name number times 100.
-				target2(collision.gameObject,collision.contacts[0].point,100);
+				hitTarget(collision.gameObject,collision.contacts[0].point,100);
 		}
 		else if (collision.gameObject.tag == "Target_6") {
-			target2(collision.gameObject,collision.contacts[0].point,1);
+			hitTarget(collision.gameObject,collision.contacts[0].point,1);
 			// Destroys the parent, so a Target_6 object must sit under a parent that owns the
 			// whole target.
 			Destroy (collision.gameObject.transform.parent.gameObject, 0.5f);
 		} else if (collision.gameObject.tag == "Target_7") {
-			target2(collision.gameObject,collision.contacts[0].point,100);
+			hitTarget(collision.gameObject,collision.contacts[0].point,100);
 			GameObject ob;
 			ob = Instantiate(ballon_blast, collision.gameObject.transform.position,collision.gameObject.transform.rotation);
 			// Parenting the blast effect to the balloon's parent lets it be removed together with
@@ -98,7 +98,7 @@ public class Arrow : MonoBehaviour {
 		}else if (collision.gameObject.tag == "Target_8") {
 			// Hides the arrow's second child on this hit; Arrow needs at least two children.
 			transform.GetChild (1).GetComponent<MeshRenderer> ().enabled = false;
-			target2(collision.gameObject,collision.contacts[0].point,100);
+			hitTarget(collision.gameObject,collision.contacts[0].point,100);
 			Destroy (collision.gameObject,2f);
 			// The fruit is hidden and made non-solid at once, while its two halves (children 0 and
 			// 1) get colliders and bodies so they fall apart.
@@ -134,7 +134,7 @@ public class Arrow : MonoBehaviour {
 	/// Adds points and sticks the arrow into hitObj. hitObj's name must hold a number after its
 	/// first underscore, e.g. "ring_25" with scoreValue 100 gives 2500.
 	/// </summary>
-	void target2(GameObject hitObj , Vector3 objPosition = default(Vector3), int scoreValue = 1){
+	void hitTarget(GameObject hitObj , Vector3 objPosition = default(Vector3), int scoreValue = 1){
 		// The MeshCollider is turned off once a hit is scored, so this makes sure each arrow
 		// scores at most once.
 		if (!transform.GetComponent<MeshCollider> ().enabled) {
@@ -152,8 +152,8 @@ public class Arrow : MonoBehaviour {
 		
 		fire = true;
 		GameController = FindObjectOfType<gamecontroller>();
-		string[] name = hitObj.name.Split('_');
-		int targetNumber = int.Parse (name [1])*scoreValue;
+		string[] nameParts = hitObj.name.Split('_');
+		int targetNumber = int.Parse (nameParts [1])*scoreValue;
 		GameController.currentScore += targetNumber;
 				
 		GameController.updateScore();

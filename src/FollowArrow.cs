@@ -3,7 +3,7 @@ using UnityEngine;
 public class FollowArrow : MonoBehaviour {
 	public bool follow;
 	public GameObject targetArrow;
-	int tempNumner;
+	int frameCount;
 	// Use this for initialization
 	void Start () {
 	
@@ -13,16 +13,16 @@ public class FollowArrow : MonoBehaviour {
 	void LateUpdate () {
 		// Counts the frames since a new arrow was assigned; the camera waits more than three
 		// frames before following.
-		tempNumner++;
+		frameCount++;
 		
-		if (targetArrow != null && tempNumner > 3) {
+		if (targetArrow != null && frameCount > 3) {
 			// Moves a fraction of the remaining distance each frame, so the camera eases in behind
 			// the arrow.
 			transform.position = Vector3.Lerp(transform.position, targetArrow.transform.position, Time.deltaTime * 5);
 		}
 		
 		if (targetArrow == null) {
-			tempNumner = 0;
+			frameCount = 0;
 		}
 	}
 }

@@ -96,9 +96,9 @@ public class LevelSelection : MonoBehaviour {
 			return;
 		}
 		string name = eventData.selectedObject.name;
-		string[] levelName = name.Split ('_');
+		string[] nameParts = name.Split ('_');
 		
-		int lNumber = int.Parse(levelName[0]);
+		int lNumber = int.Parse(nameParts[0]);
 		
 		// The level scene reads CurrentLevel to know which level to set up.
 		PlayerPrefs.SetInt ("CurrentLevel", lNumber);

@@ -113,16 +113,16 @@ public class gamecontroller : MonoBehaviour
 
 	}
 
-	public void buttonHandler(BaseEventData BED){
-		if (BED.selectedObject == null) {
+	public void buttonHandler(BaseEventData eventData){
+		if (eventData.selectedObject == null) {
 			return;
 		}
-		string trackerCheck = BED.selectedObject.name;
-		string[] trackerCheckSeperate = trackerCheck.Split ('_');
+		string buttonName = eventData.selectedObject.name;
+		string[] nameParts = buttonName.Split ('_');
 
 		// The action is the text between the first and second underscore of the button name. A
 		// name with no underscore makes this index out of range.
-		switch (trackerCheckSeperate [1]) {
+		switch (nameParts [1]) {
 		case "Next":
 
 			// The level number lives in PlayerPrefs, so reloading the same scene starts the next
@@ -559,16 +559,16 @@ public class gamecontroller : MonoBehaviour
 			}
 
 			// For example, 3 arrows left and 2 tasks done give 15 + 15 + 10 = 40 coins.
-			int ecoin = 15 + totalArrow * 5 + totalTaskDone * 5;
-			levelComplete.LevelCoin.text = "X " + ecoin;
+			int earnedCoin = 15 + totalArrow * 5 + totalTaskDone * 5;
+			levelComplete.LevelCoin.text = "X " + earnedCoin;
 
-			PlayerPrefs.SetInt ("Coin", ecoin + PlayerPrefs.GetInt ("Coin"));
+			PlayerPrefs.SetInt ("Coin", earnedCoin + PlayerPrefs.GetInt ("Coin"));
 
 			// For example, MainScore 80 with 3 arrows left and 2 tasks gives 80 + 30 + 10 = 120.
-			int currentscore = MainScore + (totalArrow * 10) + (totalTaskDone * 5) ;
-			int escore = PlayerPrefs.GetInt("TotalScore") + currentscore;
-			PlayerPrefs.SetInt ("TotalScore", escore);
-			levelComplete.LevelScore.text = "SCORE  " +currentscore;
+			int levelScore = MainScore + (totalArrow * 10) + (totalTaskDone * 5) ;
+			int totalScore = PlayerPrefs.GetInt("TotalScore") + levelScore;
+			PlayerPrefs.SetInt ("TotalScore", totalScore);
+			levelComplete.LevelScore.text = "SCORE  " +levelScore;
 			levelComplete.TotalCoin.text = PlayerPrefs.GetInt ("Coin") + string.Empty;
 			levelComplete.taskTextField [0].text = "REQUIRE SCORE";
 			levelComplete.taskTextField [1].text =   level.levelTaskText[level.timer[currentLevel-1]] [0] + level.levelTask [currentLevel-1] [7] +   level.levelTaskText[level.timer[currentLevel-1]] [1];
@@ -576,7 +576,7 @@ public class gamecontroller : MonoBehaviour
 			// The record is saved without the task bonus and only when the score is strictly above
 			// the medal score. The medal below also accepts an equal score. Per-level keys use the
 			// 0-based index.
-			if (level.levelTask [currentLevel - 1] [3] < currentscore) {
+			if (level.levelTask [currentLevel - 1] [3] < levelScore) {
 				PlayerPrefs.SetInt ("record_" + (currentLevel - 1), (MainScore) + (totalArrow * 10));
 			}
 			if (totalTaskDone == 2) {
@@ -586,7 +586,7 @@ public class gamecontroller : MonoBehaviour
 			} else if (totalTaskDone == 0) {
 				PlayerPrefs.SetInt ("Star_" + (currentLevel - 1), 1);
 			}
-			if (level.levelTask [currentLevel - 1] [3] <= currentscore) {
+			if (level.levelTask [currentLevel - 1] [3] <= levelScore) {
 				PlayerPrefs.SetInt ("Medal_" + (currentLevel - 1), 1);
 			}
 			int levelCompleted = PlayerPrefs.GetInt ("LevelCompleted");
