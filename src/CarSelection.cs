@@ -47,7 +47,7 @@ public class CarSelection : MonoBehaviour {
 
 		totalCoins = PlayerPrefs.GetInt ("Coin");
 		// Loads the unlock flags before the first lock check.
-		saveGameData ();
+		loadGameData ();
 		TotalCoin.text = ""+totalCoins;
 		
 		carButton1 =  GameObject.Find ("Next").GetComponent<Button> ();
@@ -69,7 +69,7 @@ public class CarSelection : MonoBehaviour {
 		}
 	}
 	
-	void saveGameData(){
+	void loadGameData(){
 	int car1 = PlayerPrefs.GetInt ("car1");
 	int car2 = PlayerPrefs.GetInt ("car2");
 	iconOnOff [1] = car1;
@@ -172,7 +172,7 @@ public class CarSelection : MonoBehaviour {
 	
 		storePanel.SetActive(false);
 		// Reloads the unlock flags so a purchase shows up right away.
-		saveGameData ();
+		loadGameData ();
 		if (iconOnOff [carNumber] == 1) {
 			lockIcon [0].enabled = false;
 			buy.interactable = false;

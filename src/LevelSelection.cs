@@ -6,11 +6,11 @@ using UnityEngine.EventSystems;
 /// Level grid in two pages of ten buttons; unlocks come from saved progress.
 /// </summary>
 public class LevelSelection : MonoBehaviour {
-	int LevelNumber;
+	int pageNumber;
 	int player_name;
 	public static int LevelCompleted;
 	public Image btnContainer;
-	int btnLength;
+	int completedLevels;
 	int bttnCount;
 	// Use this for initialization
 	void Start () {
@@ -21,8 +21,8 @@ public class LevelSelection : MonoBehaviour {
 		}
 		
 		// Number of levels completed; button i is unlocked when i is at most this value.
-		btnLength = PlayerPrefs.GetInt("LevelCompleted");
-		Debug.Log (btnLength);
+		completedLevels = PlayerPrefs.GetInt("LevelCompleted");
+		Debug.Log (completedLevels);
 		
 		GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("VolumeLevel");
 		GetComponent<AudioSource>().enabled = true;
@@ -37,7 +37,7 @@ public class LevelSelection : MonoBehaviour {
 		if(i >= 10){
 			btnContainer.gameObject.transform.GetChild(i).gameObject.SetActive(false);
 		}
-		if(btnLength >= i){
+		if(completedLevels >= i){
 		btnContainer.gameObject.transform.GetChild(i).GetComponent<Button>().interactable = true;
 		}
 		Debug.Log (PlayerPrefs.GetInt("Medal_"+i));
@@ -51,14 +51,14 @@ public class LevelSelection : MonoBehaviour {
 		}
 		
 	}
-	void levelBttn(int level){
+	void levelBttn(int page){
 		for (int i = 0; i < btnContainer.gameObject.transform.childCount; i++) {
 		btnContainer.gameObject.transform.GetChild(i).gameObject.SetActive(false);
-		if(level == 1){
+		if(page == 1){
 		if(i < 10){
 			btnContainer.gameObject.transform.GetChild(i).gameObject.SetActive(true);
 		}
-		}else if(level == 2){
+		}else if(page == 2){
 		if(i >= 10){
 		btnContainer.gameObject.transform.GetChild(i).gameObject.SetActive(true);
 		}
@@ -75,15 +75,15 @@ public class LevelSelection : MonoBehaviour {
 	}
 	
 	public void left_bttn(){
-		if (LevelNumber > 0) {
-			LevelNumber--;
+		if (pageNumber > 0) {
+			pageNumber--;
 			levelBttn (1);
 		}
 	}
 	
 	public void right_bttn(){
-		if (LevelNumber < 1) {
-			LevelNumber++;
+		if (pageNumber < 1) {
+			pageNumber++;
 			levelBttn (2);
 		}
 	}
@@ -98,10 +98,10 @@ public class LevelSelection : MonoBehaviour {
 		string name = eventData.selectedObject.name;
 		string[] nameParts = name.Split ('_');
 		
-		int lNumber = int.Parse(nameParts[0]);
+		int levelNumber = int.Parse(nameParts[0]);
 		
 		// The level scene reads CurrentLevel to know which level to set up.
-		PlayerPrefs.SetInt ("CurrentLevel", lNumber);
+		PlayerPrefs.SetInt ("CurrentLevel", levelNumber);
 		Application.LoadLevel("Level1");
 	}
 	

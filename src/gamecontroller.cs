@@ -20,7 +20,7 @@ public class gamecontroller : MonoBehaviour
 	public GameObject sfxCamera;
 	Vector3 sfxCameraPostion;
 
-	int MissedArrowMax = 0;
+	int missedArrows = 0;
 	public GameObject playerArrow;
 	int[] panelNumbers;
 	int startGameStage;
@@ -268,7 +268,7 @@ public class gamecontroller : MonoBehaviour
         if (currentArrow == 0 || totalArrow== 0 || Totaltarget == PlayerPrefs.GetInt ("Bulleye")) {
 
 			// Winning needs the score target plus either fewer than 4 misses or the ring target.
-			if (MainScore >= levelTarget && (MissedArrowMax < 4 || ringTargets >= ringTarget)) {
+			if (MainScore >= levelTarget && (missedArrows < 4 || ringTargets >= ringTarget)) {
 				levelState (0);
 			} else {
 				levelState (1);
@@ -415,7 +415,7 @@ public class gamecontroller : MonoBehaviour
 
 		} else {
 			
-			uiHandler.UI [4].GetComponent<Pause> ().stateCompleted (MainScore >= levelTarget,ringTargets >= ringTarget, MissedArrowMax < 4);
+			uiHandler.UI [4].GetComponent<Pause> ().stateCompleted (MainScore >= levelTarget,ringTargets >= ringTarget, missedArrows < 4);
 		}
 		Ad.ShowInterstitial();
 		// Freezing time comes after the ad call, and Resume restores time to 1.
@@ -443,7 +443,7 @@ public class gamecontroller : MonoBehaviour
 		// points, and 0 counts as a miss. MainScore must stay unchanged until every check below
 		// has used this difference.
 		if (currentScore - MainScore == 0) {
-			MissedArrowMax++;
+			missedArrows++;
 			uiHandler.UI [7].transform.GetChild (0).GetChild (0).GetComponent<Text> ().text = "MISS";
 		} else if (currentScore - MainScore == 11) {
 			uiHandler.UI [7].transform.GetChild (0).GetChild (0).GetComponent<Text> ().text = 10 + string.Empty;
@@ -477,9 +477,9 @@ public class gamecontroller : MonoBehaviour
 			uiHandler.panel (panelNumbers);
 			uiHandler.UI [8].transform.GetChild (0).GetComponent<Text> ().text = level.levelTask [currentLevel - 1] [7] + "  RING TARGET COMPLETED";
 		}
-		if (taskDone [2] == 0 && MissedArrowMax < missedArrowTarget) {
+		if (taskDone [2] == 0 && missedArrows < missedArrowTarget) {
 			taskDone [2] = 1;
-		} else if (MissedArrowMax >= missedArrowTarget) {
+		} else if (missedArrows >= missedArrowTarget) {
 			taskDone [2] = 0;
 		}
 		MainScore = currentScore;
@@ -495,7 +495,7 @@ public class gamecontroller : MonoBehaviour
 		panelNumbers = new int[]{ 7, 0 };
 		uiHandler.panel (panelNumbers);
 		if (currentScore - MainScore == 0) {
-			MissedArrowMax++;
+			missedArrows++;
 			uiHandler.UI [7].transform.GetChild (0).GetChild (0).GetComponent<Text> ().text = "MISS";
 		} else  {
 			uiHandler.UI [7].transform.GetChild (0).GetChild (0).GetComponent<Text> ().text = (currentScore - MainScore) + string.Empty;
@@ -520,9 +520,9 @@ public class gamecontroller : MonoBehaviour
 			uiHandler.panel (panelNumbers);
 			uiHandler.UI [8].transform.GetChild (0).GetComponent<Text> ().text = "RED TARGET COMPLETED";
 		}
-		if (taskDone [2] == 0 && MissedArrowMax < missedArrowTarget) {
+		if (taskDone [2] == 0 && missedArrows < missedArrowTarget) {
 			taskDone [2] = 1;
-		} else if (MissedArrowMax >= missedArrowTarget) {
+		} else if (missedArrows >= missedArrowTarget) {
 			taskDone [2] = 0;
 		}
 		MainScore = currentScore;
@@ -544,7 +544,7 @@ public class gamecontroller : MonoBehaviour
 		if (taskNumber == 0) {
 			panelNumbers = new int[]{ 2 };
 			levelComplete.TotalCoin.text = TotaCoin + string.Empty;
-			levelComplete.stateCompleted (MainScore >= levelTarget, ringTargets >= ringTarget ,MissedArrowMax < missedArrowTarget);
+			levelComplete.stateCompleted (MainScore >= levelTarget, ringTargets >= ringTarget ,missedArrows < missedArrowTarget);
 			levelComplete.stateTextField [0].text = levelTarget + string.Empty;
 			levelComplete.stateTextField [1].text = ringTarget + string.Empty;
 			levelComplete.stateTextField [2].text = missedArrowTarget + string.Empty;

@@ -16,23 +16,23 @@ public class rotate : MonoBehaviour {
     private bool isZooming;
     
     private bool rotationLimit;
-    private float rotationZ;
     private float rotationY;
+    private float rotationX;
     // Use this for initialization
     void Start()
     {
         // Euler angles come back as 0 to 360. Pitch above 20 and yaw above 180 are shifted down so
         // that 350 becomes -10 and the clamps work.
-        rotationY = transform.localEulerAngles.x;
-        if (rotationY > 20)
+        rotationX = transform.localEulerAngles.x;
+        if (rotationX > 20)
         {
-            rotationY = rotationY - 360;
+            rotationX = rotationX - 360;
         }
 
-        rotationZ = transform.localEulerAngles.y;
-        if (rotationZ > 180)
+        rotationY = transform.localEulerAngles.y;
+        if (rotationY > 180)
         {
-            rotationZ = rotationZ - 360;
+            rotationY = rotationY - 360;
         }
     }
 
@@ -45,16 +45,16 @@ public class rotate : MonoBehaviour {
             isRotating = true;
            
             // Reading the angles again on each press picks up any outside change to the rotation.
-            rotationY = transform.localEulerAngles.x;
-            if (rotationY > 20)
+            rotationX = transform.localEulerAngles.x;
+            if (rotationX > 20)
             {
-                rotationY = rotationY - 360;
+                rotationX = rotationX - 360;
             }
 
-            rotationZ = transform.localEulerAngles.y;
-            if (rotationZ > 180)
+            rotationY = transform.localEulerAngles.y;
+            if (rotationY > 180)
             {
-                rotationZ = rotationZ - 360;
+                rotationY = rotationY - 360;
             }
         }
 
@@ -81,14 +81,14 @@ public class rotate : MonoBehaviour {
             // The drag is measured from where the press started, not per frame, so holding still
             // keeps turning.
             Vector3 pos = MainCamera.ScreenToViewportPoint(Input.mousePosition - mouseOrigin);
-			rotationZ += pos.x * turnSpeed;
+			rotationY += pos.x * turnSpeed;
             // Yaw is limited to ±45 degrees and pitch to ±20.
-            rotationZ = Mathf.Clamp(rotationZ, -45, 45);
+            rotationY = Mathf.Clamp(rotationY, -45, 45);
             
-            rotationY += -pos.y * turnSpeed;
-            rotationY = Mathf.Clamp(rotationY, -20, 20);
+            rotationX += -pos.y * turnSpeed;
+            rotationX = Mathf.Clamp(rotationX, -20, 20);
 			
-			transform.localEulerAngles = new Vector3(rotationY, rotationZ, transform.localEulerAngles.z);
+			transform.localEulerAngles = new Vector3(rotationX, rotationY, transform.localEulerAngles.z);
         }
 
         if (isPanning)
