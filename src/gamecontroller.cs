@@ -18,7 +18,7 @@ public class gamecontroller : MonoBehaviour
 
 	public GameObject Arrow;
 	public GameObject sfxCamera;
-	Vector3 sfxCameraPostion;
+	Vector3 sfxCameraPosition;
 
 	int missedArrows = 0;
 	public GameObject playerArrow;
@@ -27,7 +27,7 @@ public class gamecontroller : MonoBehaviour
 	UIHandler uiHandler;
 	int currentLevel;
 	Vector3 targetRotation;
-	int TotaCoin;
+	int totalCoin;
 	int playerNumber;
 	int levelTarget;
 	int ringTarget;
@@ -84,7 +84,7 @@ public class gamecontroller : MonoBehaviour
 		StartCoroutine (animationHold ());
 		level.loadGameAssets ();
 
-		TotaCoin = PlayerPrefs.GetInt ("Coin");
+		totalCoin = PlayerPrefs.GetInt ("Coin");
 		currentLevel = PlayerPrefs.GetInt ("CurrentLevel");
 	
 		loadLevelTarget ();
@@ -305,7 +305,7 @@ public class gamecontroller : MonoBehaviour
 		sfxCamera.GetComponent<FollowArrow> ().targetArrow = Arrow;
 		sfxCamera.transform.GetChild (0).GetComponent<Camera> ().enabled = true;
 		// This position is saved so delayFxCamera can move the follow camera back after the hit.
-		sfxCameraPostion = sfxCamera.transform.position;
+		sfxCameraPosition = sfxCamera.transform.position;
 
 		Arrow.GetComponent<Renderer> ().enabled = false;
 		Player [1].GetComponent<Camera> ().enabled = false; 
@@ -394,7 +394,7 @@ public class gamecontroller : MonoBehaviour
 		// check.
 		yield return new WaitForSeconds (2);
 		Player [1].GetComponent<Camera> ().enabled = true;
-		sfxCamera.transform.position = sfxCameraPostion;
+		sfxCamera.transform.position = sfxCameraPosition;
 		sfxCamera.GetComponent<FollowArrow> ().targetArrow = null;
 		bulletCamera ();
 	}
@@ -543,7 +543,7 @@ public class gamecontroller : MonoBehaviour
 
 		if (taskNumber == 0) {
 			panelNumbers = new int[]{ 2 };
-			levelComplete.TotalCoin.text = TotaCoin + string.Empty;
+			levelComplete.TotalCoin.text = totalCoin + string.Empty;
 			levelComplete.stateCompleted (MainScore >= levelTarget, ringTargets >= ringTarget ,missedArrows < missedArrowTarget);
 			levelComplete.stateTextField [0].text = levelTarget + string.Empty;
 			levelComplete.stateTextField [1].text = ringTarget + string.Empty;
