@@ -88,8 +88,7 @@ public class Arrow : MonoBehaviour {
 			Destroy (collision.gameObject.transform.parent.gameObject, 0.5f);
 		} else if (collision.gameObject.tag == "Target_7") {
 			hitTarget(collision.gameObject,collision.contacts[0].point,100);
-			GameObject ob;
-			ob = Instantiate(ballon_blast, collision.gameObject.transform.position,collision.gameObject.transform.rotation);
+			GameObject ob = Instantiate(ballon_blast, collision.gameObject.transform.position,collision.gameObject.transform.rotation);
 			// Parenting the blast effect to the balloon's parent lets it be removed together with
 			// that parent two seconds later.
 			ob.transform.parent = collision.gameObject.transform.parent;
